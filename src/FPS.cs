@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class FPS : MonoBehaviour {
+	float deltaTime = 0.0f;
+	
+	void Update()
+	{
+		// Exponential smoothing: each frame moves the value 10% toward the latest frame time, so a
+		// single spike barely shifts the readout.
+		deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
+	}
+	
+	void OnGUI()
+	{
+		System.Int32 w = Screen.width, h = Screen.height;
+		
+		GUIStyle style = new GUIStyle();
+		
+		Rect rect = new Rect(0, 0, w, h * 2 / 100);
+		style.alignment = TextAnchor.UpperLeft;
+		style.fontSize = h * 5 / 100;
+		style.normal.textColor = new Color (1f, 1f, 1f, 1f);
+		float msec = deltaTime * 1000.0f;
+		float fps = 1.0f / deltaTime;
+		string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
+		GUI.Label(rect, text, style);
+	}
+}
