@@ -47,6 +47,9 @@ public class MainScript : MonoBehaviour {
 
 	public void Sound_click()
 	{
+		GlobalData.isSound = !GlobalData.isSound;
+		btnSound.GetComponent<Image>().sprite = GlobalData.isSound ? imgSoundOn : imgSoundOff;
+		AudioListener.volume = GlobalData.isSound ? 1f : 0f;
 	}
 
 

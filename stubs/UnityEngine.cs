@@ -139,10 +139,17 @@ namespace UnityEngine {
 	public class AudioClip : Object {
 	}
 
+	public static class AudioListener {
+		/// <summary>0 silences every AudioSource.</summary>
+		public static float volume = 1;
+	}
+
 	public class AudioSource : Behaviour {
 		public void PlayOneShot (AudioClip Clip)
 		{
-			Console.WriteLine ("sound: " + Clip.name);
+			if (AudioListener.volume > 0) {
+				Console.WriteLine ("sound: " + Clip.name);
+			}
 		}
 	}
 
@@ -338,6 +345,7 @@ namespace UnityEngine {
 			Routines.Clear ();
 			frame = 0;
 			pending = null;
+			AudioListener.volume = 1;
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 

@@ -80,6 +80,19 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void SoundButtonTurnsTheIconAndTheSoundOffAndOnAgain ()
+	{
+		Play ("wait 0.1", "MainScript.Sound_click");
+		Assert.Contains ("btnSound sprite=imgSoundOff", Screen ());
+		Assert.False (GlobalData.isSound);
+		Assert.DoesNotContain ("sound:", Play ("MainScript.OnPlay"));
+
+		Play ("CarSelection.btnBackClick", "MainScript.Sound_click");
+		Assert.Contains ("btnSound sprite=imgSoundOn", Screen ());
+		Assert.Contains ("sound: ClickSound", Play ("MainScript.OnPlay"));
+	}
+
+	[Fact]
 	public void TruckSelectionSlidesToEachTruckAndDisablesTheArrowAtEachEnd ()
 	{
 		ToTruckSelection ();
