@@ -38,7 +38,15 @@ public static class Game {
 	/// <summary>One player's action; a tap, a joystick move or a touch takes one frame.</summary>
 	public static void Do (string Line)
 	{
-		string[] Words = Line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
+		try {
+			Act (Line.Split (' ', StringSplitOptions.RemoveEmptyEntries));
+		} catch (Exception) {
+			Console.WriteLine ("cannot: " + Line);
+		}
+	}
+
+	static void Act (string[] Words)
+	{
 		switch (Words.FirstOrDefault ()) {
 		case null:
 			return;
@@ -75,11 +83,7 @@ public static class Game {
 	{
 		string[] Names = Words [0].Split ('.');
 		Component Script = PlayerLoop.Objects (true).SelectMany (Object => Object.components).FirstOrDefault (Each => Each.GetType ().Name == Names [0]);
-		MethodInfo Method = Names.Length == 2 ? Script?.GetType ().GetMethod (Names [1]) : null;
-		if (Method == null) {
-			Console.WriteLine ("no such button: " + Words [0]);
-			return;
-		}
+		MethodInfo Method = Script.GetType ().GetMethod (Names [1]);
 		object[] Args = Method.GetParameters ().Select (Parameter => Parameter.ParameterType == typeof (GameObject)
 			? Find (Words [1]) : Convert.ChangeType (Words [1], Parameter.ParameterType, CultureInfo.InvariantCulture)).ToArray ();
 		try {
@@ -212,7 +216,8 @@ public static class Game {
 
 	/// <summary>
 	/// The runner with its model and on-foot screens; the car, inactive until the player gets in;
-	/// 16 levels of plain data: level n lasts 45 + 15n s, pays 400 + 100n and has 2 + (n - 1) / 4 goals.
+	/// 16 levels of plain data: level n lasts 45 + 15n s, pays 400 + 100n and has 2 + (n - 1) / 4 goal
+	/// points, Goal1 on.
 	/// </summary>
 	static void Level ()
 	{
@@ -232,6 +237,7 @@ public static class Game {
 		Play.CanvasPause.SetActive (false);
 		for (int i = 0; i < 4; i++) {
 			var Truck = Obj ("Truck" + (i + 1), Control.Player_Car);
+			Truck.tag = "Player";
 			Truck.AddComponent<Rigidbody> ();
 			Truck.AddComponent<RCC_CarControllerV3> ();
 		}
@@ -245,6 +251,9 @@ public static class Game {
 			Play.LevelTimes.Add (60 + 15 * i);
 			Play.Mission_Reward.Add (500 + 100 * i);
 			Play.Lv_Obj_txt_list.Add (2 + i / 4);
+			for (int Goal = 1; Goal <= Play.Lv_Obj_txt_list [i]; Goal++) {
+				Obj ("Goal" + Goal, Play.Levels [i]).AddComponent<GoalScript> ();
+			}
 		}
 		Wire (Control);
 		Obj ("FPS").AddComponent<FPS> ();

@@ -316,6 +316,34 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void ReachingEveryGoalCompletesTheLevelPaysAndOpensTheNext ()
+	{
+		IntoCar ();
+		Play ("PlayScript.OnMsgClick", "touch Goal1 Player", "touch Goal1 Player", "touch Goal2 Player");
+		Assert.Contains ("Lv_Obj_txt \"2/2\"", Screen ());
+
+		Play ("wait 1");
+		Assert.Contains ("CanvasComplete", Screen ());
+		Assert.Equal (1500, PlayerPrefs.GetInt ("TotalMoney"));
+		Play ("PlayScript.OnLevel", "wait 0.1");
+		Assert.Contains ("Level2", Screen ());
+	}
+
+	[Fact]
+	public void ReplayingALowerLevelPaysAgainAndUnlocksNothing ()
+	{
+		PlayerPrefs.SetInt ("LevelNames", 1);
+		IntoCar ();
+		Play ("touch Goal1 Player", "touch Goal2 Player", "wait 1");
+		Assert.Equal (1500, PlayerPrefs.GetInt ("TotalMoney"));
+		Assert.Equal (1, PlayerPrefs.GetInt ("LevelNames"));
+
+		Play ("PlayScript.OnNext_Click");
+		Assert.Contains ("scene 4: Level", Screen ());
+		Assert.Equal (2, GlobalData.LevelNo);
+	}
+
+	[Fact]
 	public void TimesUpWhenTheCountdownEndsAndStopsTheCar ()
 	{
 		IntoCar ();
@@ -323,6 +351,9 @@ public class GameTests {
 		Assert.Contains ("CanvasTimesUp", Screen ());
 		Assert.False (GlobalData.IsTime);
 		Assert.True (RCC_CarControllerV3.Instance.rigid.isKinematic);
+
+		Play ("PlayScript.OnHome");
+		Assert.Contains ("scene 1: Main menu", Screen ());
 	}
 
 	[Fact]
