@@ -236,10 +236,10 @@ public static class Game {
 		PlayScript Play = Wire (Control.Player_Car.AddComponent<PlayScript> ());
 		Play.CanvasPause.SetActive (false);
 		for (int i = 0; i < 4; i++) {
-			var Truck = Obj ("Truck" + (i + 1), Control.Player_Car);
-			Truck.tag = "Player";
-			Truck.AddComponent<Rigidbody> ();
-			Truck.AddComponent<RCC_CarControllerV3> ();
+			Play.Trucks.Add (Obj ("Truck" + (i + 1), Control.Player_Car, false));
+			Play.Trucks [i].tag = "Player";
+			Play.Trucks [i].AddComponent<Rigidbody> ();
+			Play.Trucks [i].AddComponent<RCC_CarControllerV3> ();
 		}
 
 		GameObject Points = Obj ("PlayerStartPoints"), Levels = Obj ("Levels"), RunnerLevels = Obj ("Player_Lvl");

@@ -15,6 +15,8 @@ public class PlayScript : MonoBehaviour {
 
 	public GameObject CanvasStart, CanvasMsg, CanvasPause, CanvasComplete, CanvasTimesUp;
 	public List<GameObject> Levels = new List<GameObject>();
+	// Truck1..Truck4, in CarSelection's order; only the chosen one (GlobalData.iTruck) is enabled.
+	public List<GameObject> Trucks = new List<GameObject>();
 	public List<float> LevelTimes = new List<float>();
 
 	public List<int> Mission_Reward = new List<int> ();
@@ -61,6 +63,7 @@ public class PlayScript : MonoBehaviour {
 		for (int i = 0; i < Levels.Count; i++) {
 			Levels [i].SetActive (false);
 		}
+		Trucks [GlobalData.iTruck - 1].SetActive (true);
 		yield return new WaitForSeconds (.1f);
 		Levels [GlobalData.LevelNo - 1].SetActive (true);
 		print ("LEVEL No = " + GlobalData.LevelNo);

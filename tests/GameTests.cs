@@ -344,6 +344,21 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void TheTruckBoughtAndChosenIsTheOneDriven ()
+	{
+		PlayerPrefs.SetInt ("TotalMoney", 8000);
+		ToTruckSelection ();
+		Play ("CarSelection.NextButton", "CarSelection.NextButton", "CarSelection.UnlockTruck", "CarSelection.OnSelect", "wait 0.1", "LevelScript.OnLevels 1", "wait 0.2");
+		Play ("touch Player Lvl_Car_1", "PlayerControl.Pl_Car_Click", "wait 0.2", "PlayScript.OnPause");
+		string[] Shown = Screen ();
+		Assert.Contains ("Truck3", Shown);
+		Assert.DoesNotContain ("Truck1", Shown);
+		Assert.DoesNotContain ("Truck4", Shown);
+		Assert.Equal ("Truck3", RCC_CarControllerV3.Instance.gameObject.name);
+		Assert.True (RCC_CarControllerV3.Instance.rigid.isKinematic);
+	}
+
+	[Fact]
 	public void TimesUpWhenTheCountdownEndsAndStopsTheCar ()
 	{
 		IntoCar ();
