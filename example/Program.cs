@@ -82,15 +82,11 @@ public static class Game {
 	static void Tap (string[] Words)
 	{
 		string[] Names = Words [0].Split ('.');
-		Component Script = PlayerLoop.Objects (true).SelectMany (Object => Object.components).FirstOrDefault (Each => Each.GetType ().Name == Names [0]);
+		MonoBehaviour Script = PlayerLoop.Objects (true).SelectMany (Object => Object.components.OfType<MonoBehaviour> ()).FirstOrDefault (Each => Each.GetType ().Name == Names [0]);
 		MethodInfo Method = Script.GetType ().GetMethod (Names [1]);
 		object[] Args = Method.GetParameters ().Select (Parameter => Parameter.ParameterType == typeof (GameObject)
 			? Find (Words [1]) : Convert.ChangeType (Words [1], Parameter.ParameterType, CultureInfo.InvariantCulture)).ToArray ();
-		try {
-			Method.Invoke (Script, Args);
-		} catch (TargetInvocationException Error) {
-			Console.Error.WriteLine (Error.InnerException);
-		}
+		PlayerLoop.Call (Script, Method.Name, Args);
 	}
 
 	static float Number (string Word)

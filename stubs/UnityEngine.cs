@@ -384,7 +384,8 @@ namespace UnityEngine {
 			}
 		}
 
-		static void Call (MonoBehaviour Script, string Message, params object[] Args)
+		/// <summary>Calls the message on the script if it is enabled and active; an exception in it is logged.</summary>
+		public static void Call (MonoBehaviour Script, string Message, params object[] Args)
 		{
 			if (!Script.enabled || !Script.gameObject.activeInHierarchy) {
 				return;
