@@ -122,10 +122,6 @@ public class PlayScript : MonoBehaviour {
 			PlayerPrefs.SetInt ("LevelNames", (PlayerPrefs.GetInt ("LevelNames") + 1));
 			PlayerPrefs.Save ();
 		}
-		else if (PlayerPrefs.GetInt ("LevelNames") >= Instance.Levels.Count - 1)
-		{
-			GlobalData.LevelNo++;
-		}
 	}
 
 	public void OutOfTime()

@@ -81,7 +81,8 @@ public class PlayerControl : MonoBehaviour {
 
 		if(m_lookTarget != Vector2.zero)
 		{
-			GlobalData.Idle = true;
+			// Moving: no idle request, so the walk that FixedUpdate requests plays.
+			GlobalData.Idle = false;
 			// Turns part of the way each frame; turnSmooth 10 at 60 fps closes about 17% of the
 			// remaining angle.
 			m_transform.rotation = Quaternion.Lerp(m_transform.rotation, Quaternion.LookRotation(new Vector3(m_lookTarget.x, 0f, m_lookTarget.y)), turnSmooth * Time.deltaTime);

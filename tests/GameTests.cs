@@ -244,8 +244,8 @@ public class GameTests {
 	public void AnimationsFollowTheRequestsAndJumpReturnsToIdle ()
 	{
 		ToLevel (1);
-		Play ("axis Horizontal 1");
-		Assert.Contains ("Model playing=idle", Screen ());
+		Play ("axis Horizontal 1", "wait 0.1");
+		Assert.Contains ("Model playing=walk", Screen ());
 
 		Play ("axis Horizontal 0");
 		Assert.Contains ("Model playing=walk", Screen ());
@@ -329,14 +329,17 @@ public class GameTests {
 		Assert.Contains ("Level2", Screen ());
 	}
 
-	[Fact]
-	public void ReplayingALowerLevelPaysAgainAndUnlocksNothing ()
+	[Theory]
+	[InlineData (1)]
+	[InlineData (15)]
+	public void ReplayingALowerLevelPaysAgainAndUnlocksNothing (int Unlocked)
 	{
-		PlayerPrefs.SetInt ("LevelNames", 1);
+		PlayerPrefs.SetInt ("LevelNames", Unlocked);
 		IntoCar ();
 		Play ("touch Goal1 Player", "touch Goal2 Player", "wait 1");
 		Assert.Equal (1500, PlayerPrefs.GetInt ("TotalMoney"));
-		Assert.Equal (1, PlayerPrefs.GetInt ("LevelNames"));
+		Assert.Equal (Unlocked, PlayerPrefs.GetInt ("LevelNames"));
+		Assert.Equal (1, GlobalData.LevelNo);
 
 		Play ("PlayScript.OnNext_Click");
 		Assert.Contains ("scene 4: Level", Screen ());
