@@ -12,14 +12,14 @@ public class FPS : MonoBehaviour {
 	
 	void OnGUI()
 	{
-		System.Int32 w = Screen.width, h = Screen.height;
+		int w = Screen.width, h = Screen.height;
 		
 		GUIStyle style = new GUIStyle();
 		
 		Rect rect = new Rect(0, 0, w, h * 2 / 100);
 		style.alignment = TextAnchor.UpperLeft;
 		style.fontSize = h * 5 / 100;
-		style.normal.textColor = new Color (1f, 1f, 1f, 1f);
+		style.normal.textColor = Color.white;
 		float msec = deltaTime * 1000.0f;
 		float fps = 1.0f / deltaTime;
 		string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);

@@ -210,7 +210,9 @@ namespace UnityEngine {
 		}
 	}
 
-	public record struct Color (float r, float g, float b, float a);
+	public record struct Color (float r, float g, float b, float a) {
+		public static Color white => new Color (1f, 1f, 1f, 1f);
+	}
 
 	public record struct Rect (float x, float y, float width, float height);
 
