@@ -76,8 +76,7 @@ public class PlayerControl : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		Vector2 newTarget = new Vector2(CrossPlatformInputManager.GetAxisRaw("Horizontal"), CrossPlatformInputManager.GetAxisRaw("Vertical"));
-		m_lookTarget = newTarget;
+		m_lookTarget = new Vector2(CrossPlatformInputManager.GetAxisRaw("Horizontal"), CrossPlatformInputManager.GetAxisRaw("Vertical"));
 
 		if(m_lookTarget != Vector2.zero)
 		{
@@ -94,7 +93,7 @@ public class PlayerControl : MonoBehaviour {
 
 			// At 75.5 s, minutes 1.258 is truncated to 1 and seconds is 15.50, shown as "1.15.50".
 			timeLeft0 += 1f * Time.deltaTime;
-			float minutes = timeLeft0 / 60; //Divide the guiTime by sixty to get the minutes.
+			float minutes = timeLeft0 / 60; //Divide timeLeft0 by sixty to get the minutes.
 			float seconds = timeLeft0 % 60;//Use the euclidean division for the seconds.
 			string strMinutes=((int)minutes).ToString();
 			string strSeconds=seconds.ToString("f2");
