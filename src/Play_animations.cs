@@ -25,14 +25,14 @@ public class Play_animations : MonoBehaviour {
 	else if(GlobalData.Jump){
 	GlobalData.Jump=false;
 	GetComponent<Animation>().CrossFade("jump");
-	StartCoroutine(Anim2());
+	StartCoroutine(IdleAfterJump());
 	}
 	}
 
 	/// <summary>
 	/// After 0.3 s, asks for idle so the jump blends back.
 	/// </summary>
-	IEnumerator Anim2() {
+	IEnumerator IdleAfterJump() {
 	yield return new WaitForSeconds(0.3F);
 	GlobalData.Jump=false;
 	GlobalData.Idle=true;
