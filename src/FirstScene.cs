@@ -38,23 +38,23 @@ public class FirstScene : MonoBehaviour {
 		StartCoroutine (CallFirstSceneFunc (.01f));
 	}
 		
-	public void WatchVideoFunc(GameObject Temp)
+	public void WatchVideoFunc(GameObject WatchVideoBtn)
 	{
 		AllAdsScript.Instance.PlaySounds (AllAdsScript.Instance.ClickSound);
 		if (AllAdsScript.Instance.IsInternetConnection ()) {
 			AllAdsScript.Instance.ShowAllAdsFunc (AdPosition.Bottom, false, false, false, true);
-			Temp.SetActive (false);
+			WatchVideoBtn.SetActive (false);
 		} else {
 			AllAdsScript.Instance.NoInterConnectionShowFunc ();
 		}
 	}
 
-	public void AllScreenCloseFunc(GameObject Temp)
+	public void AllScreenCloseFunc(GameObject ScreenToClose)
 	{
 		if (GlobalData.isSound) {
 			AllAdsScript.Instance.PlaySounds (AllAdsScript.Instance.ClickSound);
 		}
-		Temp.SetActive(false);
+		ScreenToClose.SetActive(false);
 	}
 	
 	/// <summary>
